@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class AudioVolume : MonoBehaviour {
+
+	void Update () {
+		AudioListener.volume = GlobalSettings.MasterVolume;
+	}
+
+}

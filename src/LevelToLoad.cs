@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class LevelToLoad : MonoBehaviour {
+
+    public static int level = 1;
+
+}
