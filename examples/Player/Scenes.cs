@@ -73,6 +73,7 @@ public static class Scenes
     {
         camera.AddComponent<HomeScreen>();
         var settings = Add("Settings");
+        settings.AddComponent<Image>();
         var volume = Add("Volume", settings);
         volume.AddComponent<Scrollbar>().value = GlobalSettings.MasterVolume;
         volume.AddComponent<GlobalSettings>();
@@ -106,6 +107,8 @@ public static class Scenes
         var ui = Add("UIManager").AddComponent<UIManager>();
         ui.settingsPanel = Add("Settings", ui.gameObject);
         ui.helpPanel = Add("Help", ui.gameObject);
+        ui.settingsPanel.AddComponent<Image>();
+        ui.helpPanel.AddComponent<Image>();
         var complete = Add("Level Complete", ui.gameObject);
         complete.AddComponent<CanvasGroup>();
         AddFade(complete, complete, false);

@@ -181,7 +181,13 @@ namespace UnityEngine
             return result;
         }
 
-        internal static void Destroy(GameObject obj) => doomed.Add(obj);
+        // Marks the tree at once, so that it makes no more contacts; it is removed at the end of the frame.
+        internal static void Destroy(GameObject obj)
+        {
+            obj.doomed = true;
+            foreach (var child in obj.transform.children) Destroy(child.gameObject);
+            doomed.Add(obj);
+        }
 
         static void Remove(GameObject obj)
         {
@@ -206,7 +212,7 @@ namespace UnityEngine
         }
 
         internal static List<Collider2D> Colliders() =>
-            objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<Collider2D>()).Where(c => c.enabled).ToList();
+            objects.Where(o => o.activeInHierarchy && !o.doomed).SelectMany(o => o.components.OfType<Collider2D>()).Where(c => c.enabled).ToList();
 
         // Trigger enter and exit between pairs of colliders of which at least one has a Rigidbody2D.
         static void Contacts()

@@ -24,7 +24,7 @@ namespace UnityEngine
     {
         internal readonly List<Component> components = new List<Component>();
         internal bool inScene = true;
-        internal bool destroyed;
+        internal bool destroyed, doomed;
         public string tag = "Untagged";
         public int layer;
 
