@@ -230,11 +230,9 @@ public class JobTests : Game
     [Fact]
     public void TapTextGoalsAndLogoAnimate()
     {
-        Run("wait 0.05");
         var logo = GameObject.Find("Logo").GetComponent<Image>();
-        var first = logo.sprite;
-        Run("wait 0.1");
-        Assert.NotSame(first, logo.sprite);
+        var shown = Enumerable.Range(0, 4).Select(i => { Run("wait 0.12"); return logo.sprite; });
+        Assert.Equal(logo.GetComponent<AnimateSpriteSheet>().sprites, shown.Distinct().OrderBy(s => s.name));
         StartLevel(1);
         var goal = ControlManager.instance.goalList[0].GetComponent<SpriteRenderer>();
         AssertSwings(() => goal.color.a);
@@ -242,12 +240,13 @@ public class JobTests : Game
         AssertSwings(() => Alpha("Tap"));
     }
 
-    // Over three seconds the value goes down to its minimum 0.2 and back up to its maximum 1.
+    // Over three seconds the value goes smoothly down to its minimum 0.2 and back up to its maximum 1.
     void AssertSwings(System.Func<float> alpha)
     {
         var seen = Enumerable.Range(0, 30).Select(i => { Run("wait 0.1"); return alpha(); }).ToList();
         Assert.All(seen, a => Assert.InRange(a, 0.2f, 1f));
         Assert.True(seen.Min() < 0.25f && seen.Max() > 0.95f);
+        Assert.All(seen.Zip(seen.Skip(1)), pair => Assert.InRange(System.Math.Abs(pair.First - pair.Second), 0f, 0.15f));
     }
 }
 
