@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -33,7 +34,7 @@ public class Player
         for (string line; (line = Console.ReadLine()) != null;) player.Run(line);
     }
 
-    // Runs one command; one that can't be read is reported on standard error and skipped.
+    // Runs one command; one that can't be read, or that fails, is reported on standard error and skipped.
     public void Run(string command)
     {
         var words = command.Split(' ', StringSplitOptions.RemoveEmptyEntries);
@@ -43,7 +44,7 @@ public class Player
             Execute(words);
             Show();
         }
-        catch (Exception e) when (e is FormatException || e is ArgumentException || e is IndexOutOfRangeException)
+        catch (Exception e)
         {
             Console.Error.WriteLine($"can't read \"{command}\": {e.Message}");
         }
@@ -97,7 +98,7 @@ public class Player
         object[] args = parameters.Length == 0 ? new object[0]
             : parameters[0].ParameterType == typeof(int) ? new object[] { int.Parse(argument, CultureInfo.InvariantCulture) }
             : new object[] { Engine.Scene.FirstOrDefault(o => o.name == argument) ?? throw new ArgumentException("no object " + argument) };
-        method.Invoke(component, args);
+        method.Invoke(component, BindingFlags.DoNotWrapExceptions, null, args, null);
     }
 
     void Frame()

@@ -67,7 +67,7 @@ namespace UnityEngine
         internal bool awoken, started;
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
-        public string tag { get => gameObject.tag; set => gameObject.tag = value; }
+        public string tag => gameObject.tag;
 
         public T GetComponent<T>() => gameObject.GetComponent<T>();
     }
@@ -112,8 +112,6 @@ namespace UnityEngine
                 value?.children.Add(this);
             }
         }
-
-        public int childCount => children.Count;
 
         public Transform GetChild(int index) => children[index];
 
