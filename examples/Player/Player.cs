@@ -46,14 +46,14 @@ public class Player
         }
         catch (Exception e)
         {
-            Console.Error.WriteLine($"can't read \"{command}\": {e.Message}");
+            Console.Error.WriteLine($"skipped \"{command}\": {e.Message}");
         }
     }
 
     void Execute(string[] words)
     {
-        int finger = words[0].EndsWith("2") ? 1 : 0;
-        switch (words[0].TrimEnd('2'))
+        int finger = words[0] is "touch2" or "move2" or "release2" ? 1 : 0;
+        switch (finger == 1 ? words[0].TrimEnd('2') : words[0])
         {
             case "wait":
                 for (int i = (int)Math.Round(Number(words[1]) / FrameTime); i > 0; i--) Frame();

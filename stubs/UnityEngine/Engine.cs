@@ -48,14 +48,14 @@ namespace UnityEngine
         // Runs one frame of the given length.
         public static void RunFrame(float deltaTime)
         {
-            EndFrame();
+            EndFrame(); // loads a scene asked for before the first frame
             frameCount++;
             now += deltaTime;
             Time.time = (float)now;
             Time.deltaTime = deltaTime;
             var scripts = objects.SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
-            foreach (var script in scripts.Where(Runs).Where(s => !s.started).ToList())
-                if (Runs(script))
+            foreach (var script in scripts)
+                if (Runs(script) && !script.started)
                 {
                     script.started = true;
                     Send(script, "Start");
