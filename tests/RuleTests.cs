@@ -60,9 +60,14 @@ public class RuleTests : Game
     public void NextLevelLoadsTheStoryOrEndSceneOrTheNextLevel(int level, int scene)
     {
         StartLevel(level);
-        Run("click GameManager.LevelTap", "wait 1.1");
+        GameManager.instance.LevelComplete();
+        Run("wait 1", "click GameManager.LevelTap", "wait 1.1");
         Assert.Equal(scene, SceneManager.loadedScene);
-        if (scene == 2) Assert.Equal("Level 3", GameObject.Find("Level Text").GetComponent<Text>().text);
+        if (scene != 2) return;
+        Assert.Equal("Level 3", GameObject.Find("Level Text").GetComponent<Text>().text);
+        Assert.Null(GameObject.Find("Level Complete"));
+        Run("wait 1");
+        Assert.False(ControlManager.instance.isPaused);
     }
 
     [Fact]
