@@ -135,7 +135,7 @@ namespace UnityEngine
             routines.Add(routine);
         }
 
-        internal static GameObject Copy(GameObject original, Vector3 position, Quaternion rotation)
+        internal static GameObject Copy(GameObject original, Vector3 position)
         {
             var map = new Dictionary<Object, Object>();
             loading = true;
@@ -181,11 +181,10 @@ namespace UnityEngine
             return result;
         }
 
-        // Marks the tree at once, so that it makes no more contacts; it is removed at the end of the frame.
+        // Marked at once, so that the tree makes no more contacts; it is removed at the end of the frame.
         internal static void Destroy(GameObject obj)
         {
             obj.doomed = true;
-            foreach (var child in obj.transform.children) Destroy(child.gameObject);
             doomed.Add(obj);
         }
 
@@ -212,7 +211,7 @@ namespace UnityEngine
         }
 
         internal static List<Collider2D> Colliders() =>
-            objects.Where(o => o.activeInHierarchy && !o.doomed).SelectMany(o => o.components.OfType<Collider2D>()).Where(c => c.enabled).ToList();
+            objects.Where(o => o.activeInHierarchy && !o.Doomed).SelectMany(o => o.components.OfType<Collider2D>()).Where(c => c.enabled).ToList();
 
         // Trigger enter and exit between pairs of colliders of which at least one has a Rigidbody2D.
         static void Contacts()

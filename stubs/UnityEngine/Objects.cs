@@ -15,7 +15,7 @@ namespace UnityEngine
 
         internal void NewId() => id = ++lastId;
 
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Engine.Copy((GameObject)original, position, rotation);
+        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Engine.Copy((GameObject)original, position);
 
         public static void Destroy(Object obj) => Engine.Destroy((GameObject)obj);
     }
@@ -40,6 +40,7 @@ namespace UnityEngine
         public bool activeSelf { get; internal set; } = true;
         public bool activeInHierarchy => activeSelf && !destroyed && (transform.parent == null ? inScene : transform.parent.gameObject.activeInHierarchy);
         internal bool InScene => transform.parent == null ? inScene : transform.parent.gameObject.InScene;
+        internal bool Doomed => doomed || transform.parent != null && transform.parent.gameObject.Doomed;
 
         public T AddComponent<T>() where T : Component
         {
