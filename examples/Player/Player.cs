@@ -72,7 +72,7 @@ public class Player
                 Frame();
                 break;
             case "scroll":
-                var scrollbar = Active<Scrollbar>() ?? throw new ArgumentException("no scrollbar is shown");
+                var scrollbar = (Scrollbar)Active(typeof(Scrollbar)) ?? throw new ArgumentException("no scrollbar is shown");
                 scrollbar.value = Number(words[1]);
                 scrollbar.GetComponent<GlobalSettings>().UpdateVolume();
                 Frame();
@@ -84,7 +84,7 @@ public class Player
 
     static float Number(string word) => float.Parse(word, CultureInfo.InvariantCulture);
 
-    static T Active<T>() => Engine.Scene.Where(o => o.activeInHierarchy).Select(o => o.GetComponent<T>()).FirstOrDefault(c => c != null);
+    static Component Active(Type type) => Engine.Scene.Where(o => o.activeInHierarchy).Select(o => o.GetComponent(type)).FirstOrDefault(c => c != null);
 
     // A UI button: calls Type.Method on the scene's active component of that type, with a number or a GameObject's name.
     static void Click(string target, string argument)
@@ -92,8 +92,7 @@ public class Player
         var names = target.Split('.');
         var type = typeof(GameManager).Assembly.GetType(names[0]) ?? throw new ArgumentException("no type " + names[0]);
         var method = type.GetMethod(names[1]) ?? throw new ArgumentException("no method " + target);
-        var component = Engine.Scene.Where(o => o.activeInHierarchy).Select(o => o.GetComponent(type))
-            .FirstOrDefault(c => c != null) ?? throw new ArgumentException("no active " + names[0]);
+        var component = Active(type) ?? throw new ArgumentException("no active " + names[0]);
         var parameters = method.GetParameters();
         object[] args = parameters.Length == 0 ? new object[0]
             : parameters[0].ParameterType == typeof(int) ? new object[] { int.Parse(argument, CultureInfo.InvariantCulture) }

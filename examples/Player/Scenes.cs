@@ -1,5 +1,6 @@
 // The host's part: builds in code the objects that Unity would load from each scene file and prefab.
 // Art and sound are blank placeholders: empty Sprites and silent AudioSources.
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -33,14 +34,15 @@ public static class Scenes
         return fade;
     }
 
-    static GameObject Picture(string name, GameObject parent, float alpha)
+    // Three pictures, each fading itself, the first shown and the others at alpha 0.
+    static GameObject[] Pictures(string name, GameObject parent) => new[] { 1, 2, 3 }.Select(i =>
     {
-        var picture = Add(name, parent);
+        var picture = Add(name + " " + i, parent);
         picture.AddComponent<Image>();
-        picture.AddComponent<CanvasGroup>().alpha = alpha;
+        picture.AddComponent<CanvasGroup>().alpha = i == 1 ? 1 : 0;
         AddFade(picture, picture, false);
         return picture;
-    }
+    }).ToArray();
 
     static GameObject MainCamera()
     {
@@ -187,7 +189,7 @@ public static class Scenes
     {
         var story = Add("StoryManager").AddComponent<StoryManager>();
         story.levelToLoad = level;
-        story.stories = new[] { Picture("Story 1", story.gameObject, 1), Picture("Story 2", story.gameObject, 0), Picture("Story 3", story.gameObject, 0) };
+        story.stories = Pictures("Story", story.gameObject);
         var particle = Add("Particle");
         particle.AddComponent<SpriteRenderer>();
         particle.SetActive(false);
@@ -197,7 +199,7 @@ public static class Scenes
     static void End()
     {
         var end = Add("EndScene");
-        end.AddComponent<EndScene>().sprites = new[] { Picture("Picture 1", end, 1), Picture("Picture 2", end, 0), Picture("Picture 3", end, 0) };
+        end.AddComponent<EndScene>().sprites = Pictures("Picture", end);
         end.AddComponent<DeadScreen>();
     }
 }
