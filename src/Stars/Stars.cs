@@ -35,7 +35,7 @@ public class Stars : MonoBehaviour {
         id = Id;
         partnerId = PartnerId;
         size = Size;
-        inverted = Inverted;
+        _inverted = Inverted;
     }
 
     void Start()
