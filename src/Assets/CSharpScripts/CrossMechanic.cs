@@ -41,9 +41,9 @@ public class CrossMechanic : MonoBehaviour {
                 secondPoints[0] = new Vector2(other.transform.parent.GetComponent<CrossMechanic>().star1.transform.position.x, other.transform.parent.GetComponent<CrossMechanic>().star1.transform.position.y);
                 secondPoints[1] = new Vector2(other.transform.parent.GetComponent<CrossMechanic>().star2.transform.position.x, other.transform.parent.GetComponent<CrossMechanic>().star2.transform.position.y);
 
-                bool temp = MathHelper.LineSegmentIntersection(points[0], points[1], secondPoints[0], secondPoints[1]);
+                bool intersects = MathHelper.LineSegmentIntersection(points[0], points[1], secondPoints[0], secondPoints[1]);
 
-                intersectionList.Add(new Intersections(otherId, temp));
+                intersectionList.Add(new Intersections(otherId, intersects));
 
                 if ((other.GetComponent<Stars>().inverted && starInverted) || (!other.GetComponent<Stars>().inverted && !starInverted))
                 {
@@ -102,9 +102,9 @@ public class CrossMechanic : MonoBehaviour {
                 Vector2[] secondPoints = new Vector2[2];
                 secondPoints[0] = new Vector2(other.transform.parent.GetComponent<CrossMechanic>().star1.transform.position.x, other.transform.parent.GetComponent<CrossMechanic>().star1.transform.position.y);
                 secondPoints[1] = new Vector2(other.transform.parent.GetComponent<CrossMechanic>().star2.transform.position.x, other.transform.parent.GetComponent<CrossMechanic>().star2.transform.position.y);
-                bool temp = MathHelper.LineSegmentIntersection(points[0], points[1], secondPoints[0], secondPoints[1]);
+                bool intersects = MathHelper.LineSegmentIntersection(points[0], points[1], secondPoints[0], secondPoints[1]);
 
-                if (t.interect == temp)
+                if (t.intersect == intersects)
                 {
                     UIManager.instance.Settings_RestartLevel();
 
@@ -121,9 +121,9 @@ public class CrossMechanic : MonoBehaviour {
 
 public class Intersections {
     public int id;
-    public bool interect;
-    public Intersections(int Id , bool Interect) {
+    public bool intersect;
+    public Intersections(int Id , bool Intersect) {
         id = Id;
-        interect = Interect;
+        intersect = Intersect;
     }
 }
