@@ -127,24 +127,24 @@ public class ControlManager : MonoBehaviour {
 
                 Vector3 sign = Vector3.Project(touchChange, differenceLeft);
 
-                float distance = Mathf.Rad2Deg * Mathf.Atan(sign.magnitude / difference.magnitude);
+                float angle = Mathf.Rad2Deg * Mathf.Atan(sign.magnitude / difference.magnitude);
 
                 if (difference.x >= 0 && difference.y >= 0 && sign.x <= 0) {
-                    partnerStar.transform.RotateAround(selectedStar.transform.position, Vector3.forward, distance);
+                    partnerStar.transform.RotateAround(selectedStar.transform.position, Vector3.forward, angle);
                 } else if (difference.x <= 0 && difference.y >= 0 && sign.x <= 0)
                 {
-                    partnerStar.transform.RotateAround(selectedStar.transform.position, Vector3.forward, distance);
+                    partnerStar.transform.RotateAround(selectedStar.transform.position, Vector3.forward, angle);
                 }
                 else if (difference.x <= 0 && difference.y <= 0 && sign.x >= 0)
                 {
-                    partnerStar.transform.RotateAround(selectedStar.transform.position, Vector3.forward, distance);
+                    partnerStar.transform.RotateAround(selectedStar.transform.position, Vector3.forward, angle);
                 }
                 else if (difference.x >= 0 && difference.y <= 0 && sign.x >= 0)
                 {
-                    partnerStar.transform.RotateAround(selectedStar.transform.position, Vector3.forward, distance);
+                    partnerStar.transform.RotateAround(selectedStar.transform.position, Vector3.forward, angle);
                 }
                 else {
-                    partnerStar.transform.RotateAround(selectedStar.transform.position, Vector3.forward, -distance);
+                    partnerStar.transform.RotateAround(selectedStar.transform.position, Vector3.forward, -angle);
                 }
 
                 Touch firstTouch = Input.GetTouch(0);
