@@ -269,6 +269,6 @@ public class ControlManager : MonoBehaviour {
         selectedStar = null;
         partnerStar = null;
         currentStarLineRenderer = null;
-        selectedParticle.transform.position = new Vector3(-10f, 0f, 0f); ;
+        selectedParticle.transform.position = new Vector3(-10f, 0f, 0f);
     }
 }
